@@ -1,5 +1,6 @@
 using Bosch.VideoSDK;
 using System.Xml.Serialization;
+using Device = Bosch.VideoSDK.Device;
 
 namespace CompleteCSharpSample
 {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO;
+using Device = Bosch.VideoSDK.Device;
 
 namespace CompleteCSharpSample
 {

@@ -2,6 +2,7 @@ using Bosch.VideoSDK;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO;
+using Device = Bosch.VideoSDK.Device;
 
 namespace CompleteCSharpSample
 {
