@@ -243,6 +243,7 @@ namespace CompleteCSharpSample
             if (streamItem.DeviceTime > m_endTime)
             {
                 m_enough = true; 
+                if (EndTimeReachedEvent != null) EndTimeReachedEvent(this);
             }
             if (!m_enough)
             {

@@ -249,6 +249,8 @@ namespace Bosch.VideoSDK.Simulation
 
         private void Run(int generation, List<int> tracks, List<EventTypeEnum> types, DateTime? start, DateTime? end)
         {
+            // A recorder answers after a while; the caller has subscribed its handlers by then.
+            Thread.Sleep(200);
             List<object> results = GetResults(tracks, types, start, end);
             int transactionID = m_mediaDatabase.NextTransactionID();
             int reported = -1;
