@@ -344,6 +344,22 @@ namespace CompleteCSharpSample
             }
             while (line != null);
             sr.Close();
+
+            // Assert that each expected entry is part of a logged message.
+            foreach (string expectedEntry in currentLongEntries)
+            {
+                bool entryFound = false;
+                foreach (object message in ListBoxLog.Items)
+                {
+                    entryFound = entryFound || message.ToString().Contains(expectedEntry);
+                }
+
+                if (!entryFound)
+                {
+                    Common.Log("Error: Expected log entry \"{0}\" not found", expectedEntry);
+                    ExitCode = 1;
+                }
+            }
         }
 
         /// <summary>
@@ -1457,14 +1473,14 @@ namespace CompleteCSharpSample
                 return m_stateDirectoryName + "\\" + m_stateFileName;
             }
 
-            // The split is done only on a backslash. "D:\Data\State.xml" gives the directory
-            // "D:\Data" and the file "State.xml". A path without a backslash, including one using
-            // forward slashes, is taken as a bare file name in the current directory. A trailing
+            // The split is done on the last backslash or slash (Mono's file dialogs give slashes).
+            // "D:\Data\State.xml" gives the directory "D:\Data" and the file "State.xml". A path
+            // without either is taken as a bare file name in the current directory. A trailing
             // backslash yields an empty file name.
             set
             {
                 // Search last '\' character.
-                int index = value.LastIndexOf('\\');
+                int index = value.LastIndexOfAny(new char[] { '\\', '/' });
 
                 // Check whether slash is missing.
                 if (index < 0)

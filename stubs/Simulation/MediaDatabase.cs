@@ -28,10 +28,13 @@ namespace Bosch.VideoSDK.Simulation
             }
         }
 
-        /// <summary>The recording runs from 24 hours ago until now.</summary>
+        /// <summary>
+        /// The recording holds yesterday and today (UTC), so a track's times stay the same all day
+        /// and saved states compare equal.
+        /// </summary>
         public static DateTime RecordingEnd
         {
-            get { return DateTime.UtcNow; }
+            get { return DateTime.UtcNow.Date.AddDays(1); }
         }
 
         public SimTrack[] Tracks
@@ -120,7 +123,7 @@ namespace Bosch.VideoSDK.Simulation
 
         public Time64 StartTime
         {
-            get { return SimTime.ToTime64(SimMediaDatabase.RecordingEnd - TimeSpan.FromHours(24)); }
+            get { return SimTime.ToTime64(SimMediaDatabase.RecordingEnd - TimeSpan.FromHours(48)); }
         }
 
         public Time64 EndTime
@@ -319,7 +322,7 @@ namespace Bosch.VideoSDK.Simulation
         private List<object> GetResults(List<int> tracks, List<EventTypeEnum> types, DateTime? start, DateTime? end)
         {
             DateTime recordingEnd = SimMediaDatabase.RecordingEnd;
-            DateTime recordingStart = recordingEnd - TimeSpan.FromHours(24);
+            DateTime recordingStart = recordingEnd - TimeSpan.FromHours(48);
             List<object> results = new List<object>();
             switch (m_searchType)
             {
