@@ -52,13 +52,7 @@ namespace CompleteCSharpSample
             m_searchSession.FinishedEvent += new FinishedEventDelegate(SearchSession_FinishedEvent);
 
             // List results received so far.
-            foreach (VsdkSearchSession.Result result in m_searchSession.Results)
-            {
-                AddResult(result);
-            }
-
-            // Show status.
-            UpdateStatus();
+            ListResults();
         }
 
         /// <summary>
@@ -86,8 +80,8 @@ namespace CompleteCSharpSample
         /// </summary>
         private void SearchSession_StartedEvent(IStartableNode sender)
         {
-            // Update on the UI thread.
-            RunOnUIThread(new MethodInvoker(UpdateStatus));
+            // A restart clears the session's results; list them anew on the UI thread.
+            RunOnUIThread(new MethodInvoker(ListResults));
         }
 
         /// <summary>
@@ -149,6 +143,29 @@ namespace CompleteCSharpSample
             // Add line.
             m_results.Add(result);
             ListBoxResults.Items.Add(result.Text);
+        }
+
+        /// <summary>
+        /// Lists the session's results anew and shows the status.
+        /// </summary>
+        private void ListResults()
+        {
+            // Ignore updates after closing.
+            if (IsDisposed)
+            {
+                return;
+            }
+
+            // Replace lines.
+            m_results.Clear();
+            ListBoxResults.Items.Clear();
+            foreach (VsdkSearchSession.Result result in m_searchSession.Results)
+            {
+                AddResult(result);
+            }
+
+            // Show status.
+            UpdateStatus();
         }
 
         /// <summary>
