@@ -148,6 +148,9 @@ namespace CompleteCSharpSample
             }
             m_closed = true;
 
+            // Stop a running salvo through the manager, so its running entry leaves the state.
+            m_endNodeManager.StopNode(m_monitorWall.Salvo);
+
             // Remove from end nodes, which disconnects all cameos.
             m_endNodeManager.RemoveFromEndNodes(m_monitorWall);
 
