@@ -14,7 +14,7 @@ namespace CompleteCSharpSample
         // View fields.
         //
         private const int TimelineLabelWidth = 200;                             // Width of the track names left of the timeline bars.
-        private const int TimelineRowHeight = 20;                               // Height of one timeline row.
+        private const int TimelineRowHeight = 34;                               // Height of one timeline row, two lines for the track name.
         private const int TimelineUpdateTicks = 10;                             // Timer ticks between timeline rebuilds.
         private bool m_loaded = false;                                          // Flag whether the dialog has been loaded.
         private int m_tickCount = 0;                                            // Timer ticks since the last timeline rebuild.
