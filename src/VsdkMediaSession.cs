@@ -81,10 +81,11 @@ namespace CompleteCSharpSample
                 return null;
             }
 
+            // The index is -1 as for audio inputs: a positive one would name the stream a created stream.
             VsdkDataStream vsdkDataStream = new VsdkDataStream(
                 m_vsdkDeviceProxy,
                 m_parentName,
-                m_index,
+                -1,
                 m_vsdkPlaybackController.GetPlaybackController(),
                 m_vsdkPlaybackController.IsExport,
                 isVideo,
