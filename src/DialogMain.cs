@@ -657,6 +657,11 @@ namespace CompleteCSharpSample
             // Remove event handler.
             CleanupStartableNodes();
 
+            // Drop the selection, so no removed node stays selected (Mono keeps it after Clear).
+            TreeViewSourceNodes.SelectedNode = null;
+            TreeViewSinkNodes.SelectedNode = null;
+            m_selectedStartableNode = null;
+
             // Init source end nodes tree view.
             TreeViewSourceNodes.SuspendLayout();
             // The tree is rebuilt from scratch on every end node change, so tree nodes and
