@@ -70,10 +70,10 @@ namespace CompleteCSharpSample
         /// </summary>
         private void DialogPlaybackController_Load(object sender, EventArgs e)
         {
-            // Add state unless a restored root state holds it already.
-            m_state.ShowTimeline = m_showTimeline;
+            // Add state unless a restored root state holds it already; a restored state keeps its timeline flag.
             if (!m_rootState.Contains(m_state))
             {
+                m_state.ShowTimeline = m_showTimeline;
                 m_rootState.Add(m_state);
             }
 

@@ -28,7 +28,6 @@ namespace CompleteCSharpSample
 
         private StateVcaConfigData m_vcaConfigDataFilterState;
 
-        private bool m_isRunning;
 
         public int Index
         {
@@ -98,12 +97,6 @@ namespace CompleteCSharpSample
         {
             get { return m_vcaConfigDataFilterState; }
             set { m_vcaConfigDataFilterState = value; }
-        }
-
-        public bool IsRunning
-        {
-            get { return m_isRunning; }
-            set { m_isRunning = value; }
         }
 
         public string Serialize()

@@ -293,7 +293,7 @@ namespace CompleteCSharpSample
                 }
             }
 
-            state.CameoInformation = CameoInformation.Text;
+            state.CameoInformation = CameoInformation.StreamName;
         }
 
         /// <summary>

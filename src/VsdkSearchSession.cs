@@ -338,8 +338,6 @@ namespace CompleteCSharpSample
                 m_vcaConfigDataFilter.GetProperties(vcaConfigDataState);
             }
             state.VcaConfigDataFilterState = vcaConfigDataState;
-
-            state.IsRunning = m_running;
         }
 
         private void Subscribe()
