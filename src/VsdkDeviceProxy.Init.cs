@@ -48,15 +48,27 @@ namespace CompleteCSharpSample
                 }
             }
 
-            // Video inputs.
+            // Parts of the device; after a failure that is ignored, the parts not yet read stay empty.
             Bosch.VideoSDK.Live.VideoInput[] videoInputs = new Bosch.VideoSDK.Live.VideoInput[0];
+            Bosch.VideoSDK.Live.AudioInput[] audioInputs = new Bosch.VideoSDK.Live.AudioInput[0];
+            Bosch.VideoSDK.Live.VideoOutput[] videoOutputs = new Bosch.VideoSDK.Live.VideoOutput[0];
+            Bosch.VideoSDK.Live.AudioOutput[] audioOutputs = new Bosch.VideoSDK.Live.AudioOutput[0];
+            Bosch.VideoSDK.Live.AlarmInput[] alarmInputs = new Bosch.VideoSDK.Live.AlarmInput[0];
+            Bosch.VideoSDK.Live.Relay[] relays = new Bosch.VideoSDK.Live.Relay[0];
+            Bosch.VideoSDK.MediaDatabase.MediaDatabase mediaDatabase = null;
             try
             {
                 videoInputs = m_deviceProxy.VideoInputs;
+                audioInputs = m_deviceProxy.AudioInputs;
+                videoOutputs = m_deviceProxy.VideoOutputs;
+                audioOutputs = m_deviceProxy.AudioOutputs;
+                alarmInputs = m_deviceProxy.AlarmInputs;
+                relays = m_deviceProxy.Relays;
+                mediaDatabase = m_deviceProxy.MediaDatabase;
             }
             catch (System.Exception e)
             {
-                if (Common.CheckException(e, "{0}: Failed to get video inputs", Name) != HRESULT.IgnoreAndFixLater)
+                if (Common.CheckException(e, "{0}: Failed to get device parts", Name) != HRESULT.IgnoreAndFixLater)
                 {
                     Common.Abort();
                 }
@@ -67,37 +79,9 @@ namespace CompleteCSharpSample
                 AddVideoInput(videoInput);
             }
 
-            // Audio inputs.
-            Bosch.VideoSDK.Live.AudioInput[] audioInputs = new Bosch.VideoSDK.Live.AudioInput[0];
-            try
-            {
-                audioInputs = m_deviceProxy.AudioInputs;
-            }
-            catch (System.Exception e)
-            {
-                if (Common.CheckException(e, "{0}: Failed to get audio inputs", Name) != HRESULT.IgnoreAndFixLater)
-                {
-                    Common.Abort();
-                }
-            }
-
             foreach (Bosch.VideoSDK.Live.AudioInput audioInput in audioInputs)
             {
                 AddAudioInput(audioInput);
-            }
-
-            // Video outputs.
-            Bosch.VideoSDK.Live.VideoOutput[] videoOutputs = new Bosch.VideoSDK.Live.VideoOutput[0];
-            try
-            {
-                videoOutputs = m_deviceProxy.VideoOutputs;
-            }
-            catch (System.Exception e)
-            {
-                if (Common.CheckException(e, "{0}: Failed to get video outputs", Name) != HRESULT.IgnoreAndFixLater)
-                {
-                    Common.Abort();
-                }
             }
 
             foreach (Bosch.VideoSDK.Live.VideoOutput videoOutput in videoOutputs)
@@ -105,37 +89,9 @@ namespace CompleteCSharpSample
                 AddVideoOutput(videoOutput);
             }
 
-            // Audio outputs.
-            Bosch.VideoSDK.Live.AudioOutput[] audioOutputs = new Bosch.VideoSDK.Live.AudioOutput[0];
-            try
-            {
-                audioOutputs = m_deviceProxy.AudioOutputs;
-            }
-            catch (System.Exception e)
-            {
-                if (Common.CheckException(e, "{0}: Failed to get audio outputs", Name) != HRESULT.IgnoreAndFixLater)
-                {
-                    Common.Abort();
-                }
-            }
-
             foreach (Bosch.VideoSDK.Live.AudioOutput audioOutput in audioOutputs)
             {
                 AddAudioOutput(audioOutput);
-            }
-
-            // Alarm inputs.
-            Bosch.VideoSDK.Live.AlarmInput[] alarmInputs = new Bosch.VideoSDK.Live.AlarmInput[0];
-            try
-            {
-                alarmInputs = m_deviceProxy.AlarmInputs;
-            }
-            catch (System.Exception e)
-            {
-                if (Common.CheckException(e, "{0}: Failed to get alarm inputs", Name) != HRESULT.IgnoreAndFixLater)
-                {
-                    Common.Abort();
-                }
             }
 
             foreach (Bosch.VideoSDK.Live.AlarmInput alarmInput in alarmInputs)
@@ -143,39 +99,12 @@ namespace CompleteCSharpSample
                 AddAlarmInput(alarmInput);
             }
 
-            // Relays.
-            Bosch.VideoSDK.Live.Relay[] relays = new Bosch.VideoSDK.Live.Relay[0];
-            try
-            {
-                relays = m_deviceProxy.Relays;
-            }
-            catch (System.Exception e)
-            {
-                if (Common.CheckException(e, "{0}: Failed to get relays", Name) != HRESULT.IgnoreAndFixLater)
-                {
-                    Common.Abort();
-                }
-            }
-
             foreach (Bosch.VideoSDK.Live.Relay relay in relays)
             {
                 AddRelay(relay);
             }
 
-            // Media database; a device without one has none.
-            Bosch.VideoSDK.MediaDatabase.MediaDatabase mediaDatabase = null;
-            try
-            {
-                mediaDatabase = m_deviceProxy.MediaDatabase;
-            }
-            catch (System.Exception e)
-            {
-                if (Common.CheckException(e, "{0}: Failed to get media database", Name) != HRESULT.IgnoreAndFixLater)
-                {
-                    Common.Abort();
-                }
-            }
-
+            // A device without a media database has none.
             if (mediaDatabase != null)
             {
                 InitMediaDatabase(mediaDatabase);
