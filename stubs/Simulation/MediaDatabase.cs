@@ -1,5 +1,5 @@
 // Stand-in for the video SDK: a simulation, not the SDK. The simulated device's recorder: one
-// track per video input recording the last 24 hours, media sessions and searches.
+// track per video input recording yesterday and today (UTC), media sessions and searches.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -9,7 +9,7 @@ using Bosch.VideoSDK.MediaDatabase;
 
 namespace Bosch.VideoSDK.Simulation
 {
-    /// <summary>The recorder of a simulated device: tracks 1..n, each recording the last 24 hours.</summary>
+    /// <summary>The recorder of a simulated device: tracks 1..n, each recording yesterday and today (UTC).</summary>
     internal class SimMediaDatabase : MediaDatabase.MediaDatabase
     {
         private readonly SimDeviceProxy m_device;
