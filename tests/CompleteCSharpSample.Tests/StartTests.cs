@@ -26,7 +26,9 @@ namespace CompleteCSharpSample.Tests
         [Fact]
         public void ExpectedStateDecidesTheExitCode()
         {
-            Assert.Equal(0, RunMainDialog(new State().Serialize()));
+            // The current state holds the expected one: here all of it, without the XML declaration.
+            string state = new State().Serialize();
+            Assert.Equal(0, RunMainDialog(state.Substring(state.IndexOf("<State"))));
             Assert.Equal(1, RunMainDialog("<?xml version=\"1.0\"?><State><Nothing /></State>"));
         }
     }
