@@ -1484,7 +1484,7 @@ namespace CompleteCSharpSample
             // backslash yields an empty file name.
             set
             {
-                // Search last '\' character.
+                // Search last '\' or '/' character.
                 int index = value.LastIndexOfAny(new char[] { '\\', '/' });
 
                 // Check whether slash is missing.
