@@ -394,14 +394,10 @@ namespace CompleteCSharpSample
                 m_results.Add(result);
             }
 
+            // A result changes nothing in the session's state; EventReceivedEvent follows when it finishes.
             if (ResultReceivedEvent != null)
             {
                 ResultReceivedEvent(this, result);
-            }
-
-            if (EventReceivedEvent != null)
-            {
-                EventReceivedEvent(this);
             }
         }
 
