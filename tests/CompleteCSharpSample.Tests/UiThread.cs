@@ -2,6 +2,9 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 
+// All tests share the one UI thread, so they run one after the other rather than contending for it.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CompleteCSharpSample.Tests
 {
     /// <summary>
