@@ -154,20 +154,8 @@ namespace CompleteCSharpSample
             Play(0);
         }
 
-        /// <summary>
-        /// The time is clamped to the controller's range before seeking.
-        /// </summary>
         public void Seek(DateTime time)
         {
-            if (time < m_startTime)
-            {
-                time = m_startTime;
-            }
-            if (time > m_endTime)
-            {
-                time = m_endTime;
-            }
-
             try
             {
                 m_iPlaybackController.Seek(Common.GetTime64(time));

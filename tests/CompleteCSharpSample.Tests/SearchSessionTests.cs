@@ -56,7 +56,8 @@ namespace CompleteCSharpSample.Tests
         public void TrackSearchListsTheEventsOfItsTrackAndRangeAndSeeks()
         {
             EndNodeManager endNodeManager = new EndNodeManager(null);
-            VsdkPlaybackController playbackController = new VsdkPlaybackController(s_start.AddDays(-1), s_end.AddDays(1), 1, new PlaybackControllerClass(), false);
+            // The controller's range lies after the searched hour.
+            VsdkPlaybackController playbackController = new VsdkPlaybackController(s_end, s_end.AddHours(1), 1, new PlaybackControllerClass(), false);
             VsdkDeviceProxy deviceProxy = Connect(endNodeManager, playbackController);
 
             // "Search Session 2 (Events)" of track 2, shown in its result window as DialogMain does.
@@ -76,7 +77,7 @@ namespace CompleteCSharpSample.Tests
                 Assert.Contains("| Track 2 |", results[i].Text);
             }
 
-            // Choosing a result seeks the playback controller to its time.
+            // Choosing a result seeks the playback controller to its time, also outside its range.
             UiThread.Run(delegate () { listBox.SelectedIndex = 3; });
             Assert.Equal(results[3].Time, playbackController.GetPlaybackTime());
             UiThread.Run(delegate () { dialog.Close(); });
