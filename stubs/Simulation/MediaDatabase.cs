@@ -37,6 +37,12 @@ namespace Bosch.VideoSDK.Simulation
             get { return DateTime.UtcNow.Date.AddDays(1); }
         }
 
+        /// <summary>The first recorded time: yesterday 00:00 UTC.</summary>
+        public static DateTime RecordingStart
+        {
+            get { return DateTime.UtcNow.Date.AddDays(-1); }
+        }
+
         public SimTrack[] Tracks
         {
             get { return m_tracks; }
@@ -123,7 +129,7 @@ namespace Bosch.VideoSDK.Simulation
 
         public Time64 StartTime
         {
-            get { return SimTime.ToTime64(SimMediaDatabase.RecordingEnd - TimeSpan.FromHours(48)); }
+            get { return SimTime.ToTime64(SimMediaDatabase.RecordingStart); }
         }
 
         public Time64 EndTime

@@ -164,6 +164,19 @@ namespace Bosch.VideoSDK.MediaDatabase
             }
         }
 
+        /// <summary>Moves a time that stands before the given one on to it, as running on from there.</summary>
+        internal void GoOnFrom(DateTime time)
+        {
+            lock (m_lock)
+            {
+                if (GetTime() < time)
+                {
+                    m_baseTime = time;
+                    m_baseClock = DateTime.UtcNow;
+                }
+            }
+        }
+
         void ISimClock.StreamingChanged(bool started)
         {
             lock (m_lock)

@@ -11,7 +11,7 @@ namespace Bosch.VideoSDK.StreamItemsLib
     /// Calls the processor's ProcessFrame for the items of the selected logical channel while
     /// streaming: video every 40 ms, VCD every 200 ms, audio every 20 ms. Live streams carry
     /// the clock's time, recorded streams their playback controller's time (no items while it
-    /// stands still). The processor is never called concurrently, nor after StopStreaming.
+    /// stands still or outside the recording). The processor is never called concurrently, nor after StopStreaming.
     /// </summary>
     public class StreamItemProviderClass : StreamItemProvider
     {
@@ -162,6 +162,22 @@ namespace Bosch.VideoSDK.StreamItemsLib
             if (m_clock != null && !m_clock.TryGetItemTime(out deviceTime))
             {
                 return;
+            }
+            if (m_clock != null)
+            {
+                // A recorded stream has items only inside the recording; an export seeked before
+                // the recording goes on from its first item.
+                DateTime recordingStart = SimMediaDatabase.RecordingStart;
+                MediaDatabase.ExportPlaybackControllerClass export = m_clock as MediaDatabase.ExportPlaybackControllerClass;
+                if (deviceTime < recordingStart && export != null)
+                {
+                    export.GoOnFrom(recordingStart);
+                    deviceTime = recordingStart;
+                }
+                if (deviceTime < recordingStart || deviceTime >= SimMediaDatabase.RecordingEnd)
+                {
+                    return;
+                }
             }
             IStreamItemProcessor processor = m_processor;
             if (processor == null)
