@@ -86,14 +86,6 @@ namespace CompleteCSharpSample
         }
 
         /// <summary>
-        /// The monitor wall shown by this dialog.
-        /// </summary>
-        public VsdkMonitorWall MonitorWall
-        {
-            get { return m_monitorWall; }
-        }
-
-        /// <summary>
         /// The state of the monitor wall shown by this dialog.
         /// </summary>
         public StateMonitorWall MonitorWallState

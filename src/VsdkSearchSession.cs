@@ -60,11 +60,6 @@ namespace CompleteCSharpSample
             m_searchSession = searchSession;
         }
 
-        public VsdkDeviceProxy DeviceProxy
-        {
-            get { return m_deviceProxy; }
-        }
-
         public SearchTypeEnum SearchType
         {
             get

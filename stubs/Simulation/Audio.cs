@@ -1,37 +1,23 @@
-// Stand-in for the video SDK: a simulation, not the SDK. An audio receiver that keeps its
-// streams and an audio source with 2 simulated capture devices.
+// Stand-in for the video SDK: a simulation, not the SDK. An audio receiver that plays nothing
+// and an audio source with 2 simulated capture devices.
 using System;
-using System.Collections.Generic;
 using Bosch.VideoSDK.Simulation;
 
 namespace Bosch.VideoSDK.AudioLib
 {
-    /// <summary>Keeps the streams added to it; plays nothing.</summary>
+    /// <summary>Takes the streams added to it; plays nothing.</summary>
     public class AudioReceiverClass : AudioReceiver
     {
-        private readonly List<DataStream> m_streams = new List<DataStream>();
-
         public void AddStream(DataStream dataStream)
         {
             if (dataStream == null)
             {
                 throw new ArgumentNullException("dataStream");
             }
-            lock (m_streams)
-            {
-                if (!m_streams.Contains(dataStream))
-                {
-                    m_streams.Add(dataStream);
-                }
-            }
         }
 
         public void RemoveStream(DataStream dataStream)
         {
-            lock (m_streams)
-            {
-                m_streams.Remove(dataStream);
-            }
         }
     }
 
@@ -40,7 +26,6 @@ namespace Bosch.VideoSDK.AudioLib
     {
         private static readonly string[] s_deviceNames = { "Simulated Microphone 1", "Simulated Line In 2" };
         private const int Inputs = 2;
-        private readonly bool[] m_enabled = new bool[Inputs];
         private readonly SimDataStream m_stream;
         private int m_device;
 
@@ -70,14 +55,11 @@ namespace Bosch.VideoSDK.AudioLib
             CheckIndex(index, s_deviceNames.Length);
             m_device = index;
             m_stream.Description = s_deviceNames[index];
-            // A newly selected device starts with all inputs disabled.
-            Array.Clear(m_enabled, 0, m_enabled.Length);
         }
 
         public void EnableInput(int index, bool enable)
         {
             CheckIndex(index, Inputs);
-            m_enabled[index] = enable;
         }
 
         public string get_DeviceName(int index)

@@ -35,11 +35,6 @@ namespace Bosch.VideoSDK.AxCameoLib
         /// <summary>Raised once per stream set, after its first item (on the UI thread when the handle exists).</summary>
         public event EventHandler FirstFrame;
 
-        public DataStream VideoStream
-        {
-            get { return m_videoStream; }
-        }
-
         public GCALib.VcaConfig VcaConfig
         {
             get { return m_vcaConfig; }

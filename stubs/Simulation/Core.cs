@@ -36,7 +36,6 @@ namespace Bosch.VideoSDK.CameoLib
     /// <summary>Makes the namespace exist; the stand-in has no types of its own here.</summary>
     public static class StandIn
     {
-        public const string Description = "Video SDK stand-in (simulation): CameoLib";
     }
 }
 
@@ -45,7 +44,6 @@ namespace Bosch.VideoSDK.BVIPLib
     /// <summary>Makes the namespace exist; the stand-in has no types of its own here.</summary>
     public static class StandIn
     {
-        public const string Description = "Video SDK stand-in (simulation): BVIPLib";
     }
 }
 
@@ -54,7 +52,6 @@ namespace Bosch.VideoSDK.WindowControl
     /// <summary>Makes the namespace exist; the stand-in has no types of its own here.</summary>
     public static class StandIn
     {
-        public const string Description = "Video SDK stand-in (simulation): WindowControl";
     }
 }
 
@@ -63,6 +60,5 @@ namespace Bosch.VideoSDK.Recording
     /// <summary>Makes the namespace exist; the stand-in has no types of its own here.</summary>
     public static class StandIn
     {
-        public const string Description = "Video SDK stand-in (simulation): Recording";
     }
 }

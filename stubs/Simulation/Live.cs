@@ -113,7 +113,6 @@ namespace Bosch.VideoSDK.Simulation
     {
         private readonly int m_code;
         private readonly string m_description;
-        private bool m_active;
 
         public SimAuxCommand(int code, string description)
         {
@@ -131,14 +130,9 @@ namespace Bosch.VideoSDK.Simulation
             get { return m_description; }
         }
 
-        public bool Active
-        {
-            get { return m_active; }
-        }
-
+        // The simulated device has nothing to switch.
         public void Activate(bool activate)
         {
-            m_active = activate;
         }
     }
 
@@ -195,7 +189,6 @@ namespace Bosch.VideoSDK.Simulation
         private readonly DisplayLayout[] m_layouts = { new SimDisplayLayout(1, 1, "Full screen"), new SimDisplayLayout(4, 4, "Quad") };
         private DisplayLayout m_layout;
         private readonly short[] m_cameoMapping = new short[Channels];
-        private readonly DataStream[] m_streams = new DataStream[Channels];
 
         public SimVideoOutput(int index)
         {
@@ -230,7 +223,6 @@ namespace Bosch.VideoSDK.Simulation
         public void SetStream(int channel, DataStream dataStream)
         {
             CheckIndex(channel);
-            m_streams[channel - 1] = dataStream;
         }
 
         public DisplayLayout Layout

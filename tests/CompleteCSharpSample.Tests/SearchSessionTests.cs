@@ -6,18 +6,19 @@ using Xunit;
 
 namespace CompleteCSharpSample.Tests
 {
-    public class SearchSessionTests
+    public class SearchSessionTests : IDisposable
     {
         // Yesterday 10:00 to 11:00 UTC, inside the simulated recording (yesterday and today). An event
         // starts every 5 minutes per track and lasts 60 s, so 12 events per track fall in the hour.
         private static readonly DateTime s_start = DateTime.UtcNow.Date.AddDays(-1).AddHours(10);
         private static readonly DateTime s_end = s_start.AddHours(1);
+        private DialogDeviceProxies m_deviceProxiesDialog;
 
         /// <summary>
         /// Connects the stand-in device at 127.0.0.1 through the device proxies dialog and waits until
         /// its media database has reached the end node manager.
         /// </summary>
-        private static VsdkDeviceProxy Connect(EndNodeManager endNodeManager, VsdkPlaybackController playbackController)
+        private VsdkDeviceProxy Connect(EndNodeManager endNodeManager, VsdkPlaybackController playbackController)
         {
             State state = new State();
             StateDeviceConnector connectorState = new StateDeviceConnector();
@@ -25,10 +26,16 @@ namespace CompleteCSharpSample.Tests
             UiThread.Run(delegate ()
             {
                 endNodeManager.SetState(state);
-                new DialogDeviceProxies(connectorState, state, endNodeManager, playbackController).Show();
+                m_deviceProxiesDialog = new DialogDeviceProxies(connectorState, state, endNodeManager, playbackController);
+                m_deviceProxiesDialog.Show();
             });
             Assert.True(UiThread.WaitFor(delegate () { return endNodeManager.DeviceProxies.Count == 1; }));
             return endNodeManager.DeviceProxies[0];
+        }
+
+        public void Dispose()
+        {
+            UiThread.Run(delegate () { m_deviceProxiesDialog.Close(); });
         }
 
         /// <summary>
