@@ -11,7 +11,8 @@ namespace Bosch.VideoSDK.StreamItemsLib
     /// Calls the processor's ProcessFrame for the items of the selected logical channel while
     /// streaming: video every 40 ms, VCD every 200 ms, audio every 20 ms. Live streams carry
     /// the clock's time, recorded streams their playback controller's time (no items while it
-    /// stands still or outside the recording). The processor is never called concurrently, nor after StopStreaming.
+    /// stands still or outside the recording). The processor is never called concurrently, nor
+    /// after StopStreaming.
     /// </summary>
     public class StreamItemProviderClass : StreamItemProvider
     {
