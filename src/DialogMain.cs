@@ -264,26 +264,28 @@ namespace CompleteCSharpSample
             // Check each expectedNode.
             foreach (XmlNode expectedNode in expectedNodes)
             {
-                // The match is by containment, not equality. Every expected node must equal some
-                // node in the current list, order is ignored, and extra current nodes are allowed.
-                // A node matches only if its name and its whole InnerXml are identical. For
-                // example, expected <A><B>1</B></A> matches a current <A><B>1</B></A> that has
-                // other siblings, but not <A><B>1</B><C/></A>. InnerXml does not include the
-                // node's own attributes. Several expected nodes may match the same current node.
-                // An empty expected list yields true.
+                // The match is by containment, not equality. Every expected node must be contained
+                // in some node in the current list, order is ignored, and extra current nodes are
+                // allowed. A node is contained in another if their names and values (the text of
+                // text nodes) are identical and each of its child nodes is contained in one of the
+                // other's. For example, expected <A><B>1</B></A> is contained in a current
+                // <A><B>1</B><C/></A>, but not in <A><B>2</B></A>. Attributes and the version and
+                // encoding of the XML declaration are not compared.
+                // Several expected nodes may match the same current node. An empty expected list
+                // yields true.
                 bool nodeFound = false;
 
                 // Iterate over node list.
                 foreach (XmlNode node in nodes)
                 {
-                    // If names and inner xml match compare child nodes.
-                    if (expectedNode.Name == node.Name && expectedNode.InnerXml == node.InnerXml)
+                    // If names and values match compare child nodes.
+                    if (expectedNode.Name == node.Name && (expectedNode is XmlDeclaration || expectedNode.Value == node.Value))
                     {
                         // Check child nodes.
                         if (!CompareXmlNodes(expectedNode.ChildNodes, node.ChildNodes))
                         {
-                            // The first failure in a subtree ends the whole comparison.
-                            return false;
+                            // A failure in a subtree moves on to the next candidate.
+                            continue;
                         }
 
                         // Node found.
@@ -296,8 +298,10 @@ namespace CompleteCSharpSample
                 // Error info.
                 if (!nodeFound)
                 {
-                    // Only the first missing node is logged before returning.
-                    Common.Log("Error: Expected xml node \"{0}\" with content \"{1}\" not found", expectedNode.Name, expectedNode.InnerXml);
+                    // Only a missing top-level node is logged, as nodes deeper down may be missing
+                    // from one candidate and found in the next.
+                    if (expectedNode.ParentNode == expectedNode.OwnerDocument)
+                        Common.Log("Error: Expected xml node \"{0}\" with content \"{1}\" not found", expectedNode.Name, expectedNode.InnerXml);
                     return false;
                 }
             }
@@ -568,9 +572,8 @@ namespace CompleteCSharpSample
         /// </summary>
         bool ContainsSourceNodes(VsdkDeviceProxy vsdkDeviceProxy)
         {
-            // Any video input, audio input, or media, export or search session makes a proxy count
-            // as a source. Tracks alone are not checked, so a proxy whose database only has tracks
-            // returns false.
+            // Any video input, audio input, track, or media, export or search session makes a
+            // proxy count as a source.
             if (vsdkDeviceProxy.VideoInputs.Count > 0)
             {
                 return true;
@@ -595,6 +598,11 @@ namespace CompleteCSharpSample
                 }
 
                 if (vsdkDeviceProxy.MediaDatabase.SearchSessions.Count > 0)
+                {
+                    return true;
+                }
+
+                if (vsdkDeviceProxy.MediaDatabase.Tracks.Count > 0)
                 {
                     return true;
                 }
@@ -1631,10 +1639,14 @@ namespace CompleteCSharpSample
                 OpenAudioReceiver(m_state.AudioReceiverStates[0]);
             }
 
-            // Restore audio sources.
+            // Restore audio sources, in single instance mode like the audio receiver: only the
+            // first audio source factory state is opened.
             foreach (StateAudioSourceFactory stateAudioSource in m_state.AudioSourceFactoryStates)
             {
-                OpenAudioSourceFactory(stateAudioSource);
+                if (null == m_audioSourcesDialog)
+                {
+                    OpenAudioSourceFactory(stateAudioSource);
+                }
             }
         }
 
@@ -1814,8 +1826,8 @@ namespace CompleteCSharpSample
                     // Determine startable node color.
                     IStartableNode startableNode = treeNode.Tag as IStartableNode;
                     // Checked last, so for a node that is also a source, such as a data stream,
-                    // the running state replaces the connection colour set above. Such a node
-                    // shows blue when running and black when idle, whatever its connections.
+                    // running replaces the connection colour set above with blue; an idle source
+                    // keeps its connection colour.
                     if (startableNode != null)
                     {
                         // Check whether startable node has been started.
@@ -1824,7 +1836,7 @@ namespace CompleteCSharpSample
                             // A running startable node is always shown blue.
                             treeNode.ForeColor = Color.Blue;
                         }
-                        else
+                        else if (sourceNode == null)
                         {
                             treeNode.ForeColor = Color.Black;
                         }

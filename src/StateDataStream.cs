@@ -100,6 +100,7 @@ namespace CompleteCSharpSample
             set { m_mediaType = value; }
         }
 
+        [XmlIgnore]
         public Device.ConnectResultEnum ConnectionState
         {
             get { return m_connectionState; }

@@ -451,9 +451,8 @@ public class Timeline
                 {
                     foreach (Slice slice in track.EventTracks[eventType].Slices.Values) // iterate over all slices
                     {
-                        // Slice info is not copied across; merged slices get an empty string.
                         MergeInt(deviceProxyName, trackID, track.TrackName, track.SourceURL, eventType, track.HasSubStructure,
-                                 slice.StartTime, slice.EndTime, "");
+                                 slice.StartTime, slice.EndTime, slice.Info);
                     }
                 }
             }

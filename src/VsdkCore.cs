@@ -38,8 +38,9 @@ namespace CompleteCSharpSample
                 }
                 catch (Exception e)
                 {
-                    // On failure m_core stays non-null, so a later Startup call will not retry.
+                    // On failure m_core is cleared, so a later Startup call tries again.
                     Common.CheckException(e, "Failed to startup VSDK core");
+                    m_core = null;
                 }
             }
         }

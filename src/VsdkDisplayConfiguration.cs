@@ -121,24 +121,8 @@ namespace CompleteCSharpSample
 
         public void SetState(StateDisplayConfiguration state, Dictionary<int, DisplayLayout> supportedDisplayLayouts)
         {
-            try
-            {
-                foreach (StateDisplayConfiguration.StateCameoMapping stateCameoMapping in state.CameoMappingStates) // Set cameo mappings
-                {
-                    // Indices are narrowed to short for the SDK call, so values outside the short
-                    // range wrap.
-                    Configuration.set_CameoMapping((short)stateCameoMapping.CameoIndex, (short)stateCameoMapping.SourceIndex);
-                }
-            }
-            catch (System.Exception e)
-            {
-                if (Common.CheckException(e, "{0} > {1}: Failed to set cameo mappings at video output {2}", m_deviceProxyName, m_videoOutputName, m_videoOutputIndex) != HRESULT.IgnoreAndFixLater)
-                {
-                    Common.Abort();
-                }
-            }
-
             Bosch.VideoSDK.Live.DisplayLayout displayLayout;
+            // The layout is set before the cameo mappings, because a layout change may reset them.
             // A layout ID missing from the supported layouts is only logged and the current layout
             // stays in place.
             if (supportedDisplayLayouts.TryGetValue(state.LayoutID, out displayLayout)) // Set layout
@@ -158,6 +142,23 @@ namespace CompleteCSharpSample
             else
             {
                 Common.Log("Error: {0} > {1}: Video output {2} display configuration layout change not possible because a layout with ID {3} is not available", m_deviceProxyName, m_videoOutputName, m_videoOutputIndex, state.LayoutID);
+            }
+
+            try
+            {
+                foreach (StateDisplayConfiguration.StateCameoMapping stateCameoMapping in state.CameoMappingStates) // Set cameo mappings
+                {
+                    // Indices are narrowed to short for the SDK call, so values outside the short
+                    // range wrap.
+                    Configuration.set_CameoMapping((short)stateCameoMapping.CameoIndex, (short)stateCameoMapping.SourceIndex);
+                }
+            }
+            catch (System.Exception e)
+            {
+                if (Common.CheckException(e, "{0} > {1}: Failed to set cameo mappings at video output {2}", m_deviceProxyName, m_videoOutputName, m_videoOutputIndex) != HRESULT.IgnoreAndFixLater)
+                {
+                    Common.Abort();
+                }
             }
 
             SetStateExt();

@@ -105,9 +105,7 @@ namespace CompleteCSharpSample
             }
             catch (System.Exception e)
             {
-                // The relay name is read again inside the handler, so a failing Name getter raises
-                // a second exception from this catch.
-                if (Common.CheckException(e, "{0} > {1}: Failed to get relay properties", m_deviceProxyName, m_relay.Name) != HRESULT.IgnoreAndFixLater)
+                if (Common.CheckException(e, "{0} > {1}: Failed to get relay properties", m_deviceProxyName, m_relayName) != HRESULT.IgnoreAndFixLater)
                 {
                     Common.Abort();
                 }

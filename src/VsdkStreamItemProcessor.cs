@@ -49,12 +49,12 @@ namespace CompleteCSharpSample
                 return true;
             }
 
-            // The running flag is set before the files are opened, so a failure here still leaves
-            // Stop responsible for cleanup.
+            // The running flag is set before the files are opened and cleared again when they fail
+            // to open; a later failure leaves Stop responsible for cleanup.
             m_running = true;
             m_streamAvailable = false;
 
-            if (!StartExt()) return false;
+            if (!StartExt()) { m_running = false; return false; }
 
             try
             {
@@ -138,6 +138,7 @@ namespace CompleteCSharpSample
                 if (Common.CheckException(ex, "Data stream dump to {0}: Failed to stop dump", m_fileName) != HRESULT.IgnoreAndFixLater)
                     Common.Abort();
 
+                StopExt();
                 return false;
             }
 
@@ -235,8 +236,8 @@ namespace CompleteCSharpSample
             }
             long payloadSize = streamItem.Payload != null ? streamItem.Payload.Size : 0;
             // Stops the dump before an item would push the data file past the limit; a limit of
-            // zero or less means no limit.
-            if(m_maxDataFileSize > 0 && m_dataWriter.BaseStream.Position + payloadSize > m_maxDataFileSize)
+            // zero or less means no limit. The bytes written count, access delimiter included.
+            if(m_maxDataFileSize > 0 && m_dataWriter.BaseStream.Position + (payload != null ? payload.Length : 0) > m_maxDataFileSize)
             {
                 m_enough = true;
             }

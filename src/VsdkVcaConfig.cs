@@ -155,9 +155,9 @@ namespace CompleteCSharpSample
 
 		void MediaDatabase_VcaConfigDataAvailableEvent(object tag, VsdkVcaConfigData vcaConfigData)
 		{
-			// Data from a previous request is dropped first; the result is kept only when tagged
-			// for this instance.
-			m_recordedVcaConfigData = null;
+			// Data from a previous request of this instance is dropped first; the result is kept
+			// only when tagged for this instance.
+			if (tag == this) m_recordedVcaConfigData = null;
 			if (tag == this && vcaConfigData != null)
 			{
 				m_recordedVcaConfigData = vcaConfigData.GetVcaConfigData();

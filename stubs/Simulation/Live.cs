@@ -181,7 +181,7 @@ namespace Bosch.VideoSDK.Simulation
         }
     }
 
-    /// <summary>A decoder output with 4 channels and layouts of 1 and 4 cameos.</summary>
+    /// <summary>A decoder output with 4 channels and layouts of 1 and 4 cameos; a layout change resets the cameo mappings.</summary>
     internal class SimVideoOutput : VideoOutput, DisplayConfiguration
     {
         private const int Channels = 4;
@@ -193,11 +193,7 @@ namespace Bosch.VideoSDK.Simulation
         public SimVideoOutput(int index)
         {
             m_name = "Video Output " + index;
-            m_layout = m_layouts[1];
-            for (int i = 0; i < Channels; i++)
-            {
-                m_cameoMapping[i] = (short)(i + 1);
-            }
+            Layout = m_layouts[1];
         }
 
         public string Name
@@ -233,6 +229,14 @@ namespace Bosch.VideoSDK.Simulation
                 if (value == null)
                 {
                     throw new ArgumentNullException("value");
+                }
+                // A layout change puts back the default mappings: cameo n shows input n.
+                if (value != m_layout)
+                {
+                    for (int i = 0; i < Channels; i++)
+                    {
+                        m_cameoMapping[i] = (short)(i + 1);
+                    }
                 }
                 m_layout = value;
             }

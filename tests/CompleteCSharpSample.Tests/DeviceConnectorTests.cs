@@ -60,6 +60,20 @@ namespace CompleteCSharpSample.Tests
             Assert.True(lines.Length > 3);
             Assert.True(string.CompareOrdinal(lines[lines.Length - 1].Substring(0, 23), lines[1].Substring(0, 23)) > 0);
 
+            // Properties that change the output's layout keep the cameo mappings given with it.
+            StateDeviceProxy proxyState = connector.DeviceProxyStates[0];
+            StateDisplayConfiguration display = proxyState.VideoOutputStates[0].DisplayConfigurationState;
+            UiThread.Run(delegate ()
+            {
+                endNodeManager.DeviceProxies[0].GetProperties(proxyState);
+                display.LayoutID = 1;
+                display.CameoMappingStates[0].SourceIndex = 2;
+                endNodeManager.DeviceProxies[0].SetState(proxyState);
+                endNodeManager.DeviceProxies[0].GetProperties(proxyState);
+            });
+            Assert.Equal(1, display.LayoutID);
+            Assert.Equal(2, display.CameoMappingStates[0].SourceIndex);
+
             UiThread.Run(delegate () { dialog.Close(); });
             Assert.Empty(endNodeManager.DeviceProxies);
             Assert.Empty(state.DeviceConnectorStates);

@@ -62,6 +62,25 @@ namespace CompleteCSharpSample.Tests
             Assert.Null(cameo.ConnectedDataStream);
             Assert.Empty(state.EndNodeConnectionStates);
 
+            // Two cameos playing tracks of one media database each keep the recorded VCA
+            // configuration that they asked for, as the wall's VCA Online menu sets it.
+            VsdkMediaDatabase mediaDatabase = endNodeManager.DeviceProxies[0].MediaDatabase;
+            Assert.True(UiThread.WaitFor(() => mediaDatabase.MediaSessions.Count == 2));
+            IVsdkCameo[] cameos = { wall.GetCameo(0, 0), wall.GetCameo(0, 1) };
+            for (int i = 0; i < 2; i++)
+            {
+                VsdkVcaConfig.RecordedVcaConfigInfo info = new VsdkVcaConfig.RecordedVcaConfigInfo();
+                info.MediaDatabase = mediaDatabase;
+                info.TrackID = mediaDatabase.MediaSessions[i].TrackID;
+                info.PlaybackController = playbackController;
+                UiThread.Run(() => endNodeManager.ConnectNodes(mediaDatabase.MediaSessions[i].VideoDataStream, cameos[i]));
+                UiThread.Run(() => cameos[i].VcaConfig.GoOnline(info));
+                Assert.True(UiThread.WaitFor(() => cameos[i].VcaConfig.GetViProcID() > 0));
+            }
+            Assert.True(cameos[0].VcaConfig.GetViProcID() > 0);
+            UiThread.Run(() => endNodeManager.DisconnectNodes(cameos[0]));
+            UiThread.Run(() => endNodeManager.DisconnectNodes(cameos[1]));
+
             // The running salvo connects sources to cameos; closing the container stops it and
             // removes the wall from the end nodes.
             UiThread.Run(() => endNodeManager.StartNode(wall.Salvo));

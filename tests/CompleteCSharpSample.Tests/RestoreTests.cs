@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using Bosch.VideoSDK.AudioLib;
+using Bosch.VideoSDK.Device;
 using Bosch.VideoSDK.MediaDatabase;
 using Xunit;
 
@@ -70,6 +71,8 @@ namespace CompleteCSharpSample.Tests
         {
             string stateFile = SaveConnectedSetup("127.0.0.1");
             State saved = State.Deserialize(File.ReadAllText(stateFile));
+            // A loaded stream starts terminated, whatever it was when saved.
+            Assert.Equal(ConnectResultEnum.ConnectionTerminated, saved.DeviceConnectorStates[0].DeviceProxyStates[0].VideoInputStates[0].DataStreamState.ConnectionState);
 
             DialogMain dialogMain = StartRestored(stateFile, stateFile);
             VsdkAudioReceiver audioReceiver = GetEndNodeManager(dialogMain).AudioReceivers[0];
@@ -78,9 +81,16 @@ namespace CompleteCSharpSample.Tests
             UiThread.Run(delegate () { dialogMain.Close(); });
             Assert.Equal(0, dialogMain.ExitCode);
 
+            // An expected state holding a part of the state, here only the second video input's
+            // index, is contained in it.
+            string expectedStateFile = stateFile + ".expected.xml";
+            File.WriteAllText(expectedStateFile, "<State><DeviceConnectors><DeviceConnector><DeviceProxies><DeviceProxy><VideoInputs><VideoInput><Index>2</Index></VideoInput></VideoInputs></DeviceProxy></DeviceProxies></DeviceConnector></DeviceConnectors></State>");
+            dialogMain = StartRestored(stateFile, expectedStateFile);
+            UiThread.Run(delegate () { dialogMain.Close(); });
+            Assert.Equal(0, dialogMain.ExitCode);
+
             // An expected state naming a node that is not there fails the run.
             saved.EndNodeConnectionStates[0].SinkGuid = Guid.NewGuid();
-            string expectedStateFile = stateFile + ".expected.xml";
             File.WriteAllText(expectedStateFile, saved.Serialize());
             dialogMain = StartRestored(stateFile, expectedStateFile);
             UiThread.Run(delegate () { dialogMain.Close(); });
