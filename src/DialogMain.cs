@@ -270,9 +270,8 @@ namespace CompleteCSharpSample
                 // text nodes) are identical and each of its child nodes is contained in one of the
                 // other's. For example, expected <A><B>1</B></A> is contained in a current
                 // <A><B>1</B><C/></A>, but not in <A><B>2</B></A>. Attributes and the version and
-                // encoding of the XML declaration are not compared.
-                // Several expected nodes may match the same current node. An empty expected list
-                // yields true.
+                // encoding of the XML declaration are not compared. Several expected nodes may
+                // match the same current node. An empty expected list yields true.
                 bool nodeFound = false;
 
                 // Iterate over node list.
