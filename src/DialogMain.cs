@@ -1638,14 +1638,11 @@ namespace CompleteCSharpSample
                 OpenAudioReceiver(m_state.AudioReceiverStates[0]);
             }
 
-            // Restore audio sources, in single instance mode like the audio receiver: only the
-            // first audio source factory state is opened.
-            foreach (StateAudioSourceFactory stateAudioSource in m_state.AudioSourceFactoryStates)
+            // Audio sources are either off or in single instance mode, like the audio receiver.
+            if (m_state.AudioSourceFactoryStates.Length > 0)
             {
-                if (null == m_audioSourcesDialog)
-                {
-                    OpenAudioSourceFactory(stateAudioSource);
-                }
+                // Only the first audio source factory state is used; any further entries are ignored.
+                OpenAudioSourceFactory(m_state.AudioSourceFactoryStates[0]);
             }
         }
 
