@@ -329,7 +329,7 @@ namespace CompleteCSharpSample
             }
 
             // Create list of expected log messages.
-            List<string> currentLongEntries = new List<string>();
+            List<string> expectedLogEntries = new List<string>();
 
             // Read the expected log entries file.
             StreamReader sr = new StreamReader(m_expectedLogEntriesFileName);
@@ -342,14 +342,14 @@ namespace CompleteCSharpSample
                 line = sr.ReadLine();
                 if (line != null)
                 {
-                    currentLongEntries.Add(line);
+                    expectedLogEntries.Add(line);
                 }
             }
             while (line != null);
             sr.Close();
 
             // Assert that each expected entry is part of a logged message.
-            foreach (string expectedEntry in currentLongEntries)
+            foreach (string expectedEntry in expectedLogEntries)
             {
                 bool entryFound = false;
                 foreach (object message in ListBoxLog.Items)
