@@ -14,7 +14,7 @@ namespace CompleteCSharpSample
         public event EventReceivedDelegate EventReceivedEvent;
         public event FirstFrameEventReceivedDelegate FirstFrameEventReceivedEvent;
 
-        private string m_name = "";
+        private string m_monitorWallName = "";
         private int m_row;
         private int m_column;
         private VsdkPlaybackController m_vsdkPlaybackController;
@@ -23,9 +23,9 @@ namespace CompleteCSharpSample
         private VsdkDataStream m_connectedDataStream;
         private StateCameo m_state;
 
-        public VsdkCameo(string name, int row, int column, VsdkPlaybackController vsdkPlaybackController)
+        public VsdkCameo(string monitorWallName, int row, int column, VsdkPlaybackController vsdkPlaybackController)
         {
-            m_name = name;
+            m_monitorWallName = monitorWallName;
             m_row = row;
             m_column = column;
             m_vsdkPlaybackController = vsdkPlaybackController;
@@ -36,7 +36,7 @@ namespace CompleteCSharpSample
         /// </summary>
         public string Name
         {
-            get { return string.Format("Cameo {0},{1} {2}", m_row + 1, m_column + 1, m_name); }
+            get { return string.Format("Cameo {0},{1} {2}", m_row + 1, m_column + 1, m_monitorWallName); }
         }
 
         /// <summary>
