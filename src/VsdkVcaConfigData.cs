@@ -50,22 +50,22 @@ namespace CompleteCSharpSample
 			state.Index = m_index;
 			try
 			{
-				StringBuilder sb = new StringBuilder();
+				StringBuilder bufferHex = new StringBuilder();
 				// Buffer property
 				foreach (byte by in this.m_vcaConfigData.Buffer)
 				{
 					// Each byte becomes two uppercase hex digits, so a buffer of 0x0A and 0xFF
 					// reads "0AFF".
-					sb.Append(by.ToString("X2"));
+					bufferHex.Append(by.ToString("X2"));
 				}
-				state.Buffer = sb.ToString();
+				state.Buffer = bufferHex.ToString();
 				state.BufferSize = this.m_vcaConfigData.BufferSize;
-				StringBuilder sb2 = new StringBuilder();
+				StringBuilder firstTagHex = new StringBuilder();
 				foreach (byte by in this.m_vcaConfigData.FirstTag)
 				{
-					sb2.Append(by.ToString("X2"));
+					firstTagHex.Append(by.ToString("X2"));
 				}
-				state.FirstTag = sb2.ToString();
+				state.FirstTag = firstTagHex.ToString();
 				state.ID = (int)this.m_vcaConfigData.ID;
 			}
 			catch (Exception ex)
