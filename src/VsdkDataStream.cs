@@ -209,7 +209,7 @@ namespace CompleteCSharpSample
 
                 // create and start a stream item processor on the data stream's category
                 // pass in the createRecorder parameter depeending on if this is an export stream or not.
-                VsdkStreamItemProcessor streamItemProcesor = new VsdkStreamItemProcessor(
+                VsdkStreamItemProcessor streamItemProcessor = new VsdkStreamItemProcessor(
                     String.Format("{0}\\DataStream_{1}_{2}", Common.GetLogFolder(), m_state.StartableGuid.ToString("N"), VsdkGuids.ToString(logicalChannelType)),
                     m_dataStream,
                     m_playbackController,
@@ -221,14 +221,14 @@ namespace CompleteCSharpSample
                 // Only an export processor is started with an end time and reports reaching it.
                 if (IsLive || !m_isExportPlaybackController)
                 {
-                    streamItemProcesor.Start();
+                    streamItemProcessor.Start();
                 }
                 else
                 {
-                    streamItemProcesor.EndTimeReachedEvent += new VsdkStreamItemProcessor.EndTimeReachedEventDelegate(StreamItemProcessor_EndTimeReachedEvent);
-                    streamItemProcesor.Start(m_exportEndTime);
+                    streamItemProcessor.EndTimeReachedEvent += new VsdkStreamItemProcessor.EndTimeReachedEventDelegate(StreamItemProcessor_EndTimeReachedEvent);
+                    streamItemProcessor.Start(m_exportEndTime);
                 }
-                m_streamItemProcessors.Add(streamItemProcesor);
+                m_streamItemProcessors.Add(streamItemProcessor);
             }
 
             // Seek the playback controller to the required start time.
