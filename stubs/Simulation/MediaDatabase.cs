@@ -328,7 +328,7 @@ namespace Bosch.VideoSDK.Simulation
         private List<object> GetResults(List<int> tracks, List<EventTypeEnum> types, DateTime? start, DateTime? end)
         {
             DateTime recordingEnd = SimMediaDatabase.RecordingEnd;
-            DateTime recordingStart = recordingEnd - TimeSpan.FromHours(48);
+            DateTime recordingStart = SimMediaDatabase.RecordingStart;
             List<object> results = new List<object>();
             switch (m_searchType)
             {
