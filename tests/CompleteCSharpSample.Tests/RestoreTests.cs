@@ -50,8 +50,8 @@ namespace CompleteCSharpSample.Tests
         }
 
         /// <summary>
-        /// Starts the main dialog with a state file as the command line does; true once the saved
-        /// connection of the receiver is made again.
+        /// Starts the main dialog with a state file as the command line does, and waits until the
+        /// saved connection of the receiver is made again.
         /// </summary>
         private static DialogMain StartRestored(string stateFile, string expectedStateFile)
         {
