@@ -3,11 +3,11 @@ using System.Collections.Generic;
 
 namespace CompleteCSharpSample
 {
+    /// <summary>
+    /// Wraps one SDK audio output as a sink that takes at most one audio stream at a time.
+    /// </summary>
     public partial class VsdkAudioOutput : ISinkNode, IVsdkEventReceiver
     {
-        /// <summary>
-        /// Wraps one SDK audio output as a sink that takes at most one audio stream at a time.
-        /// </summary>
         private int m_index;
         public VsdkDataStream ConnectedDataStream;
         private string m_deviceProxyName = "";
