@@ -47,13 +47,13 @@ namespace CompleteCSharpSample
 
         private void Init()
         {
-            DataStream = new VsdkDataStream(null, // VsdkLiveSource
-                                            Name, // name
+            DataStream = new VsdkDataStream(null, // vsdkDeviceProxy
+                                            Name, // parentName
                                             -1,   // index
-                                            null, // vsdkServerDataBaseSearch
-                                            false,// hasSubStructure
-                                            false,// bIsCamera
-                                            0,    // trackId
+                                            null, // playbackController
+                                            false,// isExportPlaybackController
+                                            false,// isVideo
+                                            0,    // trackID
                                             m_audioSource.Stream as Bosch.VideoSDK.DataStream);
             DataStream.EventReceivedEvent += new EventReceivedDelegate(DataStream_EventReceivedEvent);
         }
