@@ -147,7 +147,7 @@ namespace CompleteCSharpSample
                     {
                         break;
                     }
-                    // Only recorded streams were added to the playback controller in ConnectedTo,
+                    // Only recorded streams were added to the playback controller in ConnectTo,
                     // so only they are removed.
                     m_vsdkPlaybackController.RemoveTrack(e);
                     break;
