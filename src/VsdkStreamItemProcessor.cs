@@ -300,8 +300,8 @@ namespace CompleteCSharpSample
                     {
                         int length = System.Net.IPAddress.NetworkToHostOrder(*(int*)pPtr);
                         // Each NAL unit is prefixed by a 4-byte big-endian length; a negative
-                        // length or one running past the data (excluding the 4 reserved trailing
-                        // delimiter bytes... ) stops the conversion, leaving the rest unconverted.
+                        // length or one running past the data that follows its 4-byte prefix
+                        // stops the conversion, leaving the rest unconverted.
                         if (length < 0 || length > remainingLength - H264_NALU_SEPARATOR.Length)
                         {
                             break;
