@@ -155,10 +155,11 @@ namespace CompleteCSharpSample
 
 		void MediaDatabase_VcaConfigDataAvailableEvent(object tag, VsdkVcaConfigData vcaConfigData)
 		{
-			// Data from a previous request of this instance is dropped first; the result is kept
-			// only when tagged for this instance.
-			if (tag == this) m_recordedVcaConfigData = null;
-			if (tag == this && vcaConfigData != null)
+			// Replies tagged for another instance are ignored; data from a previous request of
+			// this instance is dropped first.
+			if (tag != this) return;
+			m_recordedVcaConfigData = null;
+			if (vcaConfigData != null)
 			{
 				m_recordedVcaConfigData = vcaConfigData.GetVcaConfigData();
 
